@@ -261,10 +261,10 @@ namespace FO4Ripper
 			plugin.field c_acbs = p.get_field(r, "ACBS");
 			uint flags = BitConverter.ToUInt32(c_acbs.data, 0);
 			flags |= 0x00000004; //Doesn't use stats template
-			// A gender of 255 (unknown) leaves the female bit as it was.
-			if (gender == 1)
+			// The source's gender sets the female bit; 255 (unknown) leaves it as it was.
+			if (fc.gender == 1)
 				flags |= 0x00000001; //Female
-			else if (gender == 0) //explicitly male
+			else if (fc.gender == 0) //explicitly male
 				flags &= 0xfffffffe;
 			BitConverter.GetBytes(flags).CopyTo(c_acbs.data, 0);
 
