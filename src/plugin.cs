@@ -120,9 +120,9 @@ namespace FO4Ripper
 			foreach (record r in l)
 			{
 				int start = write_pos();
-				bw.Write(r.head);
 				if (r.items != null)
 				{
+					bw.Write(r.head);
 					write_items(r.items);
 					int end = write_pos();
 					bw.Seek(start + 4, SeekOrigin.Begin);
@@ -139,10 +139,10 @@ namespace FO4Ripper
 				else
 					flags &= 0xfffbffff;
 
-				bw.Seek(start + 4, SeekOrigin.Begin);
+				bw.Write(r.head, 0, 4);
 				bw.Write(d.Length);
 				bw.Write(flags);
-				bw.Seek(start + 24, SeekOrigin.Begin);
+				bw.Write(r.head, 12, 12);
 				bw.Write(d);
 			}
 		}
