@@ -139,9 +139,8 @@ namespace FO4Ripper
 				face fin = new face(convertHex(trimID(inputID.Text)), input);
 				face fout = new face(convertHex(output.name), output);
 
-				if (fout.copy(fin))
+				if (fout.copy(fin) && output.write())
 				{
-					output.write();
 					MessageBox.Show("DONE");
 					outputBox.Text = output.path;
 				}
@@ -219,20 +218,19 @@ namespace FO4Ripper
 
 		private void button2_Click(object sender, EventArgs e)
 		{
-			// Reset only works on saves: the file is always opened as a save here.
+			// Reset only works on saves: a new file is opened as a save here; a loaded plugin is skipped.
 			if (input == null || input.path != inputBox.Text)
 			{
 				input = new save(inputBox.Text);
 			}
-			if (input.ready)
+			if (input is save && input.ready)
 			{
 				input.name = trimID(inputID.Text);
 
 				face fin = new face(convertHex(input.name), (save)input);
 
-				if (fin.reset_face())
+				if (fin.reset_face() && input.write())
 				{
-					input.write();
 					MessageBox.Show("DONE");
 					inputBox.Text = input.path;
 				}

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -25,6 +26,10 @@ namespace FO4Ripper
 				Assert.Equal(new[] { "7 - Player", "2F1E - Piper" }, load(form, "inputBox", "updateInput", "inputID", "source.fos"));
 				Assert.Equal(new[] { "7 - Player", "79249 - Cait", "1000801" }, load(form, "outputBox", "updateOutput", "outputID", "target.fos"));
 				Assert.Equal(new[] { "1000801", "2F1E - Piper" }, load(form, "inputBox", "updateInput", "inputID", "Mod.esp"));
+
+				//Reset Face skips a loaded plugin: nothing is written
+				typeof(form_face).GetMethod("button2_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+				Assert.Single(Directory.GetFiles(Path.GetDirectoryName(form.Controls["inputBox"].Text)));
 			}
 		}
 	}
