@@ -49,9 +49,9 @@ namespace FO4Ripper
 
 		public class tetitend
 		{
-			public ushort a; //part
-			public uint b;   //formid
-			public float c;  //value
+			public ushort part;
+			public uint formid;
+			public float value;
 			public ushort d; //megamorph?
 		}
 		public List<tetitend> texxs = new List<tetitend>();
@@ -204,10 +204,10 @@ namespace FO4Ripper
 				bw.Write(fc.texxs.Count);
 				foreach (tetitend te in fc.texxs)
 				{
-					bw.Write(te.a);
-					bw.Write(te.b);
+					bw.Write(te.part);
+					bw.Write(te.formid);
 					// te.d is not written; read_save sets it to 0 on the way back.
-					bw.Write(te.c);
+					bw.Write(te.value);
 				}
 
 				if (fc.mrsv != null)
@@ -386,10 +386,10 @@ namespace FO4Ripper
 				byte[] TEND;
 
 				// TETI holds a ushort type in bytes 0-1 and the part index in bytes 2-3.
-				BitConverter.GetBytes(te.a).CopyTo(TETI, 2);
+				BitConverter.GetBytes(te.part).CopyTo(TETI, 2);
 
 				// 0xFFFFFFFF marks an entry without a formid; its TEND is one byte only.
-				if (te.b == 0xFFFFFFFF)
+				if (te.formid == 0xFFFFFFFF)
 				{
 					BitConverter.GetBytes((ushort)0x0002).CopyTo(TETI, 0);
 					TEND = new byte[1];
@@ -399,15 +399,15 @@ namespace FO4Ripper
 					BitConverter.GetBytes((ushort)0x0001).CopyTo(TETI, 0);
 					// One value byte, a 4-byte formid and a 2-byte ushort: 7 bytes.
 					TEND = new byte[1*1+4+2];
-					BitConverter.GetBytes(te.b).CopyTo(TEND, 1);
+					BitConverter.GetBytes(te.formid).CopyTo(TEND, 1);
 					BitConverter.GetBytes(te.d).CopyTo(TEND, 5);
 				}
 				
 				// The value is stored as a percent; e.g. 0.37 becomes 37.
-				TEND[0] = (byte)Math.Round(te.c * 100);
+				TEND[0] = (byte)Math.Round(te.value * 100);
 
 				// Entries with part 0xFFFF are dropped.
-				if (te.a != 0xFFFF)
+				if (te.part != 0xFFFF)
 				{
 					block.Add(new plugin.field("TETI", TETI));
 					block.Add(new plugin.field("TEND", TEND));
@@ -511,21 +511,21 @@ namespace FO4Ripper
 			{
 				if (d.type == "TETI")
 				{
-					te.a = BitConverter.ToUInt16(d.data, 2);
+					te.part = BitConverter.ToUInt16(d.data, 2);
 				}
 				else
 				{
 					// Stored as a percent; 37 becomes 0.37.
-					te.c = (float)(d.data[0] / 100.0);
+					te.value = (float)(d.data[0] / 100.0);
 
 					if (d.data.Length > 1)
 					{
-						te.b = BitConverter.ToUInt32(d.data, 1);
+						te.formid = BitConverter.ToUInt32(d.data, 1);
 						te.d = BitConverter.ToUInt16(d.data, 5);
 					}
 					else
 					{
-						te.b = 0xFFFFFFFF; //no formid 
+						te.formid = 0xFFFFFFFF; //no formid 
 					}
 
 					texxs.Add(te);
@@ -622,9 +622,9 @@ namespace FO4Ripper
 				while (count-- > 0)
 				{
 					tetitend te = new tetitend();
-					te.a = br.ReadUInt16();
-					te.b = br.ReadUInt32();
-					te.c = br.ReadSingle();
+					te.part = br.ReadUInt16();
+					te.formid = br.ReadUInt32();
+					te.value = br.ReadSingle();
 					te.d = 0;
 					texxs.Add(te);
 				}

@@ -49,7 +49,7 @@ namespace FO4Ripper
 			Assert.Equal(from.msdks.Concat(from.msdvs), f.msdks.Concat(f.msdvs));
 			Assert.Equal(from.fmris, f.fmris);
 			Assert.Equal(from.fmrss, f.fmrss);
-			Assert.Equal(from.texxs.Select(t => t.c), f.texxs.Select(t => t.c));
+			Assert.Equal(from.texxs.Select(t => t.value), f.texxs.Select(t => t.value));
 			Assert.Equal(from.mrsv, f.mrsv);
 			Assert.Equal(from.mwgt, f.mwgt);
 			Assert.EndsWith("CAITPOST", text(s.get(0x79249)));
