@@ -227,7 +227,7 @@ namespace FO4Ripper
 			{
 				input.name = trimID(inputID.Text);
 
-				face fin = new face(convertHex(input.name), (save)input);
+				face fin = new face(convertHex(input.name), input);
 
 				if (fin.reset_face() && input.write())
 				{
